@@ -1,0 +1,34 @@
+using System;
+using System.Windows;
+using System.Windows.Controls;
+using System.Windows.Ink;
+using System.Windows.Input;
+using System.Windows.Media.Animation;
+
+namespace SilverlightBase.Classes
+{
+    public class Search
+    {
+        public class Events
+        {
+            public static void SearchBtn_MouseLeftButtonUp(object sender, MouseButtonEventArgs e)
+            {
+                DoLiveSearch();
+            }
+
+            public static void SearchTxt_KeyDown(object sender, System.Windows.Input.KeyEventArgs e)
+            {
+                // Only Enter starts a search; every other key leaves the typed text alone.
+                if (e.Key == System.Windows.Input.Key.Enter)
+                    DoLiveSearch();
+            }
+
+            private static void DoLiveSearch()
+            {
+                // Spaces become '+' before the query is put into the URL; no other character is
+                // escaped. The results open in a new browser window.
+                System.Windows.Browser.HtmlPage.Window.Navigate(new Uri("http://search.live.com/results.aspx?q=" + ((Page)System.Windows.Application.Current.RootVisual).searchTxt.Text.Replace(" ","+") + "&form=QBLH"), "_blank");
+            }
+        }
+    }
+}
