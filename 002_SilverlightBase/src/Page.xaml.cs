@@ -405,10 +405,10 @@ namespace SilverlightBase
                 ContentGrid.Children.Add(contentXamlChild);
 
                 // Add event to add comment button after render
-                ((Grid)CommentGrid.FindName("CommentAddButton")).MouseLeftButtonUp += new MouseButtonEventHandler(Comments.Events.CommentAdd_MouseLeftButtonUp);
+                ((Grid)CommentGrid.FindName("CommentAddButton")).MouseLeftButtonUp += new MouseButtonEventHandler(Classes.Comments.Events.CommentAdd_MouseLeftButtonUp);
 
                 // Add event to users email field for sending comment when enter is pushed
-                ((TextBox)ContentGrid.FindName("CommentAddEmail")).KeyDown += new KeyEventHandler(Comments.Events.txtMail_KeyDown);
+                ((TextBox)ContentGrid.FindName("CommentAddEmail")).KeyDown += new KeyEventHandler(Classes.Comments.Events.txtMail_KeyDown);
 
                 // Bind existing comments and calculate height using 64 pixels per rendered comment node for next render
                 List<string> existingComments = new List<string>();
@@ -430,7 +430,7 @@ namespace SilverlightBase
                     ((Grid)CommentGrid.FindName("CommentButton" + existingComment)).Tag = existingComment;
 
                     // Toggle the comment when its button is clicked
-                    ((Grid)CommentGrid.FindName("CommentButton" + existingComment)).MouseLeftButtonUp += new MouseButtonEventHandler(Comments.Events.CommentDisplayHide_MouseLeftButtonUp);
+                    ((Grid)CommentGrid.FindName("CommentButton" + existingComment)).MouseLeftButtonUp += new MouseButtonEventHandler(Classes.Comments.Events.CommentDisplayHide_MouseLeftButtonUp);
 
                     topMargin = topMargin + 64;
                 }

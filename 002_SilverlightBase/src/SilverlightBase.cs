@@ -8,6 +8,7 @@ using System.Linq;
 using System.Collections.Generic;
 using System.IO;
 using System.Windows.Media.Imaging;
+using SilverlightBase._3party;
 
 namespace SilverlightBase {
     public class Scroll {
@@ -97,7 +98,7 @@ namespace SilverlightBase {
             int retVal = 0;
             // With several matching nodes, the last one's value wins; with none, 0 is returned.
             foreach (string node in nodes)
-                retVal = Stuff.ToInt32(node);
+                retVal = Library.ToInt32(node);
 
             reader.Close();
 
