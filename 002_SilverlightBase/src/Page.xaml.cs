@@ -227,6 +227,7 @@ namespace SilverlightBase
                 searchText.MouseLeftButtonUp += new MouseButtonEventHandler(Classes.Search.Events.SearchBtn_MouseLeftButtonUp);
                 searchBtn.MouseLeftButtonUp += new MouseButtonEventHandler(Classes.Search.Events.SearchBtn_MouseLeftButtonUp);
                 searchTxt.KeyDown += new KeyEventHandler(Classes.Search.Events.SearchTxt_KeyDown);
+                Logo.MouseLeftButtonUp += new MouseButtonEventHandler(PageLink_MouseLeftButtonUp);
 
                 // Setup the homepage
                 SetupPage(rootNodeId);
