@@ -44,6 +44,7 @@ namespace SilverlightBase.Classes
                     if (e.Result.ToString().IndexOf(".png") == -1 && e.Result.ToString().IndexOf(".jpg") == -1)
                     {
                         ((MediaElement)((Page)Application.Current.RootVisual).ContentGrid.FindName("Movie")).MouseLeftButtonUp += PlayStopMovie_MouseLeftButtonUp;
+                        ((MediaElement)((Page)Application.Current.RootVisual).ContentGrid.FindName("Movie")).Loaded += Movie_Loaded;
 
                         ((Grid)((Page)Application.Current.RootVisual).ContentGrid.FindName("PlayButton")).MouseLeftButtonUp += PlayStopMovie_MouseLeftButtonUp;
                     }
