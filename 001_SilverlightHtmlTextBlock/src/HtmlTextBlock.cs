@@ -57,7 +57,7 @@ namespace SilverlightHtmlTextBlock
                 {
                     try
                     {
-                        AddXmlNodes(XElement.Parse("<html>" + text + "</html>"), new Run());
+                        AddXmlNodes(XElement.Parse("<html>" + text + "</html>", LoadOptions.PreserveWhitespace), new Run());
                     }
                     catch (XmlException)
                     {
