@@ -84,11 +84,10 @@ namespace SilverlightHtmlTextBlock
             foreach (ScriptObject node in (ScriptObjectCollection)element.GetProperty("childNodes"))
             {
                 int nodeType = Convert.ToInt32(node.GetProperty("nodeType"));
-                ScriptObject child = node;
                 if (nodeType == 3)
                     AddText((string)node.GetProperty("nodeValue"), format);
                 else if (nodeType == 1)
-                    AddElement(((string)node.GetProperty("nodeName")).ToLowerInvariant(), format, inner => AddDomNodes(child, inner));
+                    AddElement(((string)node.GetProperty("nodeName")).ToLowerInvariant(), format, inner => AddDomNodes(node, inner));
             }
         }
 

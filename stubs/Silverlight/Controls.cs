@@ -100,7 +100,7 @@ namespace System.Windows.Controls
         public ImageSource Source { get; set; }
     }
 
-    public enum MediaElementState { Closed, Opening, Buffering, Playing, Paused, Stopped }
+    public enum MediaElementState { Playing, Paused, Stopped }
 
     public sealed class MediaElement : FrameworkElement
     {

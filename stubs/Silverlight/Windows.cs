@@ -115,11 +115,13 @@ namespace System.Windows
         }
 
         /// <summary>Like Silverlight, which merges the names of loaded XAML into the tree it joins, the whole tree is searched.</summary>
-        public object FindName(string name)
+        public object FindName(string name) { return Top().Subtree().FirstOrDefault(e => e.Name == name); }
+
+        private FrameworkElement Top()
         {
             FrameworkElement top = this;
             while (top.Parent is FrameworkElement) top = (FrameworkElement)top.Parent;
-            return top.Subtree().FirstOrDefault(e => e.Name == name);
+            return top;
         }
 
         internal virtual IEnumerable<FrameworkElement> LogicalChildren { get { return content == null ? new FrameworkElement[0] : new[] { (FrameworkElement)content }; } }
@@ -148,9 +150,7 @@ namespace System.Windows
             FrameworkElement element = (FrameworkElement)child;
             if (element.Parent != null) throw new InvalidOperationException("Element is already the child of another element.");
             element.Parent = this;
-            FrameworkElement top = this;
-            while (top.Parent is FrameworkElement) top = (FrameworkElement)top.Parent;
-            if (Application.Current != null && top == Application.Current.RootVisual) element.QueueLoaded();
+            if (Application.Current != null && Top() == Application.Current.RootVisual) element.QueueLoaded();
         }
 
         internal void QueueLoaded()

@@ -30,6 +30,7 @@ public class SiteServer
 
     public void Stop() => listener.Close();
 
+    // One request at a time, so the data needs no lock
     private void Serve()
     {
         while (true)
@@ -50,24 +51,21 @@ public class SiteServer
     private void Answer(HttpListenerRequest request, HttpListenerResponse response)
     {
         string reply;
-        lock (listener)
+        switch (request.Url.AbsolutePath)
         {
-            switch (request.Url.AbsolutePath)
-            {
-                case "/xml.aspx":
-                    reply = site == null ? "" : site.ToString();
-                    break;
-                case "/get-media-url.aspx":
-                    reply = string.Join(",", (request.QueryString["nodeId"] ?? "").Split(',').Select(id => MediaUrl(request.Url.Authority, id)));
-                    break;
-                case "/data/blog/post-comment.aspx":
-                    using (StreamReader reader = new StreamReader(request.InputStream, Encoding.UTF8, true))
-                        reply = PostComment(reader.ReadToEnd());
-                    break;
-                default:
-                    response.StatusCode = 404;
-                    return;
-            }
+            case "/xml.aspx":
+                reply = site == null ? "" : site.ToString();
+                break;
+            case "/get-media-url.aspx":
+                reply = string.Join(",", (request.QueryString["nodeId"] ?? "").Split(',').Select(id => MediaUrl(request.Url.Authority, id)));
+                break;
+            case "/data/blog/post-comment.aspx":
+                using (StreamReader reader = new StreamReader(request.InputStream, Encoding.UTF8, true))
+                    reply = PostComment(reader.ReadToEnd());
+                break;
+            default:
+                response.StatusCode = 404;
+                return;
         }
         byte[] body = Encoding.UTF8.GetBytes(reply);
         response.ContentType = "text/plain; charset=utf-8";
