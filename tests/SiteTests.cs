@@ -112,7 +112,7 @@ public class SiteTests
     }
 
     [Fact]
-    public void ServerGivesOneMediaUrlPerIdInOrder()
+    public async Task ServerGivesOneMediaUrlPerIdInOrder()
     {
         SiteServer.SiteServer server = new SiteServer.SiteServer(Site.Data);
         server.Start();
@@ -120,7 +120,7 @@ public class SiteTests
         {
             using System.Net.Http.HttpClient http = new System.Net.Http.HttpClient();
             Assert.Equal("http://localhost/media/1061/intro.wmv,,,http://localhost/media/1050/logo.png",
-                http.GetStringAsync("http://localhost/get-media-url.aspx?nodeId=1061,999,,1050").Result);
+                await http.GetStringAsync("http://localhost/get-media-url.aspx?nodeId=1061,999,,1050"));
         }
         finally { server.Stop(); }
     }
