@@ -38,6 +38,8 @@ public class SiteServer
             HttpListenerContext context;
             try { context = listener.GetContext(); }
             catch (Exception) { return; }
+            // No kept-alive connections, so none is left to a server that tests stop and start again
+            context.Response.KeepAlive = false;
             try { Answer(context.Request, context.Response); }
             catch (Exception ex)
             {
