@@ -26,7 +26,7 @@ public class SiteTests
     private static string Headline(Site site) => site.Find<TextBlock>("MainContentHeadline").Text;
 
     [Fact]
-    public void StartShowsTheLayoutMenuAndFirstPage()
+    public void StartShowsTheLayoutMenuAndTheFrontpage()
     {
         using Site site = Site.Started();
         Page page = (Page)site.Host.App.RootVisual;
@@ -35,7 +35,7 @@ public class SiteTests
         Assert.Equal("http://localhost/media/1051/background.png", ((BitmapImage)site.Find<Image>("Bgr").Source).UriSource.ToString());
         Assert.Equal("#FF00AEA4", ((SolidColorBrush)site.Find<TextBlock>("searchText").Foreground).Color.ToString());
         Assert.Equal((1048, 1052, 1070, 1071), (page.rootNodeId, page.currentNodeId, page.blogNodeId, page.blogPostNodeId));
-        Assert.Equal("Home*|About|Services for every season|Gallery|Video|Terms|Blog", Menu(site));
+        Assert.Equal("About|Home*|Services for every season|Gallery|Video|Terms|Blog", Menu(site));
         Assert.Equal("Welcome", Headline(site));
         SilverlightBase._3party.HtmlTextBlock body = (SilverlightBase._3party.HtmlTextBlock)site.Find<Grid>("MainContentGrid").Children[0];
         Assert.True(body.UseDomAsParser);
@@ -60,11 +60,11 @@ public class SiteTests
     {
         using Site site = Site.Started();
         site.Do("click Menu1053");
-        Assert.Equal("Home|About*|-History|-Team|Services for every season|Gallery|Video|Terms|Blog", Menu(site));
+        Assert.Equal("About*|-History|-Team|Home|Services for every season|Gallery|Video|Terms|Blog", Menu(site));
         site.Do("click Menu1054");
-        Assert.Equal(("Home|About*|-History*|-Team|Services for every season|Gallery|Video|Terms|Blog", "History"), (Menu(site), Headline(site)));
+        Assert.Equal(("About*|-History*|-Team|Home|Services for every season|Gallery|Video|Terms|Blog", "History"), (Menu(site), Headline(site)));
         site.Do("click Menu1070");
-        Assert.Equal("Home|About|Services for every season|Gallery|Video|Terms|Blog*|-Summer*|-Broken|-Opening", Menu(site));
+        Assert.Equal("About|Home|Services for every season|Gallery|Video|Terms|Blog*|-Summer*|-Broken|-Opening", Menu(site));
         Assert.Equal("2009-06-01: Summer (Anna - anna@example.com)", Headline(site));
     }
 
@@ -86,7 +86,7 @@ public class SiteTests
     {
         using Site site = Site.Started();
         site.Do("click Menu1059", "click Logo");
-        Assert.Equal(("Welcome", "Home*|About|Services for every season|Gallery|Video|Terms|Blog"), (Headline(site), Menu(site)));
+        Assert.Equal(("Welcome", "About|Home*|Services for every season|Gallery|Video|Terms|Blog"), (Headline(site), Menu(site)));
     }
 
     [Theory]
@@ -184,6 +184,19 @@ public class SiteTests
     }
 
     [Fact]
+    public void PostingWhenTheServerIsGoneSaysSoAndThanksNobody()
+    {
+        SiteServer.SiteServer server = new SiteServer.SiteServer(Site.Data);
+        server.Start();
+        using Site site = new Site();
+        site.Do("click Menu1070", "click Menu1072", "type CommentAddName Dora", "type CommentAddEmail dora@example.com");
+        server.Stop();
+        site.Do("click CommentAddButton");
+        Assert.Equal("Add comment: Your comment could not be posted.", site.Find<TextBlock>("CommentHeadline").Text);
+        Assert.DoesNotContain("eval", site.Output.ToString());
+    }
+
+    [Fact]
     public void CtrlThenAltThen50InTheEmailBoxAppendsAnAt()
     {
         using Site site = Site.Started();
@@ -201,7 +214,7 @@ public class SiteTests
         FrameworkElement text = (FrameworkElement)site.Find<Grid>("MainContentGrid").Children[0];
         Assert.Equal(40 * 11 * 1.2, text.ActualHeight, 6);
         Assert.Equal(100, site.Find<Canvas>("ScrollbarThumb").Margin.Top);
-        Assert.Equal(36 - (text.ActualHeight - 435) / 328 * 100, text.Margin.Top, 6);
+        Assert.Equal(36 - (text.ActualHeight - 435) / 338 * 100, text.Margin.Top, 6);
         site.Do("mouse move ScrollbarThumb 0 1000");
         Assert.Equal(338, site.Find<Canvas>("ScrollbarThumb").Margin.Top);
         site.Do("mouse move ScrollbarThumb 0 -50", "mouse up ScrollbarThumb 0 -50", "mouse move ScrollbarThumb 0 200");

@@ -230,7 +230,7 @@ namespace SilverlightBase
                 Logo.MouseLeftButtonUp += new MouseButtonEventHandler(PageLink_MouseLeftButtonUp);
 
                 // Setup the homepage
-                SetupPage(rootNodeId);
+                SetupPage(currentNodeId);
             }
             else
                 // Undo progress bar but check for special errors such as missing background image

@@ -76,7 +76,7 @@ namespace SilverlightBase {
                             cp = 0;
                     }
 
-                    ((HtmlTextBlock)((Grid)((Page)Application.Current.RootVisual).ContentGrid.FindName("MainContentGrid")).Children[0]).Margin = new Thickness(12, 36 - ((((textHeight - 435) / 328) * cp)), 10, -420);
+                    ((HtmlTextBlock)((Grid)((Page)Application.Current.RootVisual).ContentGrid.FindName("MainContentGrid")).Children[0]).Margin = new Thickness(12, 36 - ((((textHeight - 435) / 338) * cp)), 10, -420);
                     ((Canvas)sender).Margin = new Thickness(1, cp, 1, 0);
                 }
                 else

@@ -57,7 +57,7 @@ namespace SilverlightBase.Classes
                 //Descending Order
                 itemCollection = from node in root.Descendants("node")
                                  where node.Parent.Attribute("id").Value == renderNodeId.ToString()
-                                 orderby node.Attribute("id").Value descending
+                                 orderby Library.ToInt32(node.Attribute("id").Value) descending
                                  select new[] { node.Attribute("nodeName").Value, node.Attribute("id").Value, node.Parent.Attribute("id").Value };
             }
 

@@ -101,7 +101,6 @@ namespace SilverlightBase.Classes
                         httpWebRequest.ContentType = "application/x-www-form-urlencoded";
                         httpWebRequest.Method = "POST";
                         httpWebRequest.BeginGetRequestStream(new AsyncCallback(ContinueGettingResponse), httpWebRequest);
-                        ((TextBlock)((Page)Application.Current.RootVisual).ContentGrid.FindName("CommentHeadline")).Text = "Add comment: Thank you for posting.";
                     }
                     else
                     {
@@ -136,11 +135,19 @@ namespace SilverlightBase.Classes
             static void RetriveResponseAsync(IAsyncResult asyncRes)
             {
                 // After the server answers, the site XML is loaded again so the new comment can
-                // appear.
+                // appear; when the post failed, the form says so and nothing is reloaded.
                 App.UIThread.Dispatcher.BeginInvoke(new Action(() =>
                 {
                     HttpWebRequest httpWebRequest = (HttpWebRequest)asyncRes.AsyncState;
-                    HttpWebResponse httpWebResponse = (HttpWebResponse)httpWebRequest.EndGetResponse(asyncRes);
+                    HttpWebResponse httpWebResponse;
+                    try { httpWebResponse = (HttpWebResponse)httpWebRequest.EndGetResponse(asyncRes); }
+                    catch (WebException)
+                    {
+                        ((TextBlock)((Page)Application.Current.RootVisual).ContentGrid.FindName("CommentHeadline")).Text = "Add comment: Your comment could not be posted.";
+                        return;
+                    }
+                    httpWebResponse.Close();
+                    ((TextBlock)((Page)Application.Current.RootVisual).ContentGrid.FindName("CommentHeadline")).Text = "Add comment: Thank you for posting.";
 
                     // Download xml.
                     WebClient clientSiteXml = new WebClient();

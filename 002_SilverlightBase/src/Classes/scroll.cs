@@ -67,7 +67,7 @@ namespace SilverlightBase.Classes
                     }
 
                     ((SilverlightBase._3party.HtmlTextBlock)((Panel)((Grid)((Page)Application.Current.RootVisual).ContentGrid.FindName("MainContentGrid"))).Children[0]).Margin =
-                         new Thickness(12, 36 - ((BarHeight - 435) / 328 * r), 10, -420);
+                         new Thickness(12, 36 - ((BarHeight - 435) / 338 * r), 10, -420);
 
                     f.Margin =
                          new Thickness(1, r, 1, 0);

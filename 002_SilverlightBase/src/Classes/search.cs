@@ -25,9 +25,9 @@ namespace SilverlightBase.Classes
 
             private static void DoLiveSearch()
             {
-                // Spaces become '+' before the query is put into the URL; no other character is
-                // escaped. The results open in a new browser window.
-                System.Windows.Browser.HtmlPage.Window.Navigate(new Uri("http://search.live.com/results.aspx?q=" + ((Page)System.Windows.Application.Current.RootVisual).searchTxt.Text.Replace(" ","+") + "&form=QBLH"), "_blank");
+                // The query is escaped and spaces become '+' before it is put into the URL. The
+                // results open in a new browser window.
+                System.Windows.Browser.HtmlPage.Window.Navigate(new Uri("http://search.live.com/results.aspx?q=" + Uri.EscapeDataString(((Page)System.Windows.Application.Current.RootVisual).searchTxt.Text).Replace("%20","+") + "&form=QBLH"), "_blank");
             }
         }
     }
