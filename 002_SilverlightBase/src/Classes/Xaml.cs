@@ -26,7 +26,6 @@ namespace SilverlightBase.Classes
 				switch (type)
 				{
 					case menuItemType.Top:
-			#region CS_BLOCK_1
 						// text goes into a Text attribute as it is. It must not contain a double
 						// quote, '<' or '&', or the markup will not parse.
 						returnString = "<Canvas xmlns=\"http://schemas.microsoft.com/client/2007\" xmlns:x=\"http://schemas.microsoft.com/winfx/2006/xaml\" x:Name=\"Menu" + nodeId.ToString() + "\" Height=\"25\" Cursor=\"Hand\" Width=\"125\" Canvas.Top=\"" + top.ToString() + "\" Tag=\"" + nodeId.ToString() + "\">" +
@@ -41,10 +40,8 @@ namespace SilverlightBase.Classes
 		"		<TextBlock Height=\"12.333\" Width=\"117\" Foreground=\"#FFFFFFFF\" TextWrapping=\"Wrap\" TextAlignment=\"Left\" Canvas.Left=\"8\" Canvas.Top=\"6\">" +
 		"			<Run FontFamily=\"Verdana\" FontSize=\"11\" FontStretch=\"Normal\" FontStyle=\"Normal\" FontWeight=\"Bold\" Foreground=\"#FFFFFFFF\" Text=\"" + text + "\"/>" +
 		"		</TextBlock></Canvas>";
-			#endregion
 						break;
 					case menuItemType.TopSelected:
-			#region CS_BLOCK_2
 						// This is the same markup as Top, except the label's Run uses the selected
 						// colour instead of white.
 						returnString = "<Canvas xmlns=\"http://schemas.microsoft.com/client/2007\" xmlns:x=\"http://schemas.microsoft.com/winfx/2006/xaml\" x:Name=\"Menu" + nodeId.ToString() + "\" Height=\"25\" Cursor=\"Hand\" Width=\"125\" Canvas.Top=\"" + top.ToString() + "\" Tag=\"" + nodeId.ToString() + "\">" +
@@ -59,20 +56,16 @@ namespace SilverlightBase.Classes
 		"		<TextBlock Height=\"12.333\" Width=\"117\" Foreground=\"#FFFFFFFF\" TextWrapping=\"Wrap\" TextAlignment=\"Left\" Canvas.Left=\"8\" Canvas.Top=\"6\">" +
 		"			<Run FontFamily=\"Verdana\" FontSize=\"11\" FontStretch=\"Normal\" FontStyle=\"Normal\" FontWeight=\"Bold\" Foreground=\"#" + selectedColour + "\" Text=\"" + text + "\"/>" +
 		"		</TextBlock></Canvas>";
-			#endregion
 						break;
 					case menuItemType.Sub:
-			#region CS_BLOCK_3
 						// Sub items draw no background rectangle, so the black label sits on
 						// whatever lies beneath the menu.
 						returnString = "<Canvas xmlns=\"http://schemas.microsoft.com/client/2007\" xmlns:x=\"http://schemas.microsoft.com/winfx/2006/xaml\" x:Name=\"Menu" + nodeId.ToString() + "\" Height=\"25\" Cursor=\"Hand\" Width=\"125\" Canvas.Top=\"" + top.ToString() + "\" Tag=\"" + nodeId.ToString() + "\">" +
 		"		<TextBlock Height=\"12.333\" Width=\"117\" Foreground=\"#FFFFFFFF\" TextWrapping=\"Wrap\" TextAlignment=\"Left\" FontSize=\"11\" Canvas.Left=\"8\" Canvas.Top=\"6\">" +
 		"			<Run Text=\"" + text + "\" FontFamily=\"Verdana\" FontSize=\"11\" FontStretch=\"Normal\" FontStyle=\"Normal\" FontWeight=\"Bold\" Foreground=\"#FF000000\"/>" +
 		"		</TextBlock></Canvas>";
-			#endregion
 						break;
 					case menuItemType.SubSelected:
-			#region CS_BLOCK_4
 						// The label shifts from Left 8 to Left 20 to make room for the 8x8 square
 						// at Left 8, filled with the selected colour as the selection marker.
 						returnString = "<Canvas xmlns=\"http://schemas.microsoft.com/client/2007\" xmlns:x=\"http://schemas.microsoft.com/winfx/2006/xaml\" x:Name=\"Menu" + nodeId.ToString() + "\" Height=\"25\" Cursor=\"Hand\" Width=\"125\" Canvas.Top=\"" + top.ToString() + "\" Tag=\"" + nodeId.ToString() + "\">" +
@@ -80,7 +73,6 @@ namespace SilverlightBase.Classes
 		"			<Run Text=\"" + text + "\" FontFamily=\"Verdana\" FontSize=\"11\" FontStretch=\"Normal\" FontStyle=\"Normal\" FontWeight=\"Bold\" Foreground=\"#FF000000\"/>" +
 		"		</TextBlock>" +
 		"		<Rectangle Height=\"8\" Width=\"8\" Canvas.Left=\"8\" Canvas.Top=\"8\" RadiusX=\"0\" RadiusY=\"0\" Stroke=\"#FF000000\" Fill=\"#" + selectedColour + "\" StrokeThickness=\"0\"/></Canvas>";
-			#endregion
 						break;
 				}
 
@@ -134,7 +126,6 @@ namespace SilverlightBase.Classes
 				switch (type)
 				{
 					case contentType.Main:
-			#region CS_BLOCK_5
 						// The named parts (MainContentHeadline, MainContentGrid, ScrollbarThumb,
 						// ScrollbarButTop and ScrollbarButBottom) are looked up by name once
 						// parsed. Renaming one here breaks the lookup.
@@ -212,7 +203,6 @@ namespace SilverlightBase.Classes
 								</Canvas>
 							</Grid>
 						</Grid>";
-			#endregion
 						break;
 					case contentType.Media:
 						// The test is a case-sensitive substring match anywhere in content, so
@@ -221,7 +211,6 @@ namespace SilverlightBase.Classes
 						// panel. A null content throws here.
 						if (content.IndexOf(".png") > -1 || content.IndexOf(".jpg") > -1)
 						{
-			#region CS_BLOCK_6
 							// The panel is 9 wider than the enum width. Full gives 766 and Small
 							// gives 547, so the background's -5 right margin can overhang.
 							returnString = @"
@@ -236,11 +225,9 @@ namespace SilverlightBase.Classes
 								</Rectangle>
 								<Image Margin=""15,15,10,32"" Width=""Auto"" Source=""" + content + @"""/>
 							</Grid>";
-			#endregion
 						}
 						else
 						{
-			#region CS_BLOCK_7
 							// Play and Pause are both present, with Pause starting Collapsed.
 							// Swapping their Visibility is what switches the button.
 							returnString = @"
@@ -289,11 +276,9 @@ namespace SilverlightBase.Classes
 								</Grid>
 								<MediaElement AutoPlay=""False"" Margin=""15,15,10,80"" x:Name=""Movie"" Source=""" + content + @""" VerticalAlignment=""Top"" Cursor=""Hand""/>
 							</Grid>";
-			#endregion
 						}
 						break;
 					case contentType.Teaser:
-			#region CS_BLOCK_8
 						// The -667 right margin on a centred Grid pushes the teaser to the right
 						// of the main panel. Tag on TeaserLink carries linkNodeId so the "Read
 						// more" target can be read back.
@@ -319,10 +304,8 @@ namespace SilverlightBase.Classes
 								</Grid>
 							</Grid>
 						</Grid>";
-			#endregion
 						break;
 					case contentType.BlogComment:
-			#region CS_BLOCK_9
 						// Every x:Name gets linkNodeId appended so that several comment panels can
 						// share one parent. Two comments with the same linkNodeId would clash.
 						returnString = @"
@@ -377,7 +360,6 @@ namespace SilverlightBase.Classes
 							</Grid>
 							<TextBlock x:Name=""CommentText" + linkNodeId.ToString() + @""" FontFamily=""Verdana""  Height=""Auto"" Width=""Auto"" MaxWidth=""720"" HorizontalAlignment=""Left"" Margin=""20,50,0,20"" VerticalAlignment=""Top"" Text=""TextBlock"" TextWrapping=""Wrap"" Visibility=""Collapsed""/>
 						</Grid>";
-			#endregion
 						break;
 				}
 
