@@ -65,19 +65,19 @@ namespace SilverlightBase {
                     // thumb keeps its grab point instead of jumping to the pointer.
                     start = new Point(0, Convert.ToDouble(Convert.ToString(element.Tag)));
 
-                    int cp = Convert.ToInt32(Math.Floor(mousePos.Y)) - Convert.ToInt32(Math.Floor(start.Y));
+                    int thumbOffset = Convert.ToInt32(Math.Floor(mousePos.Y)) - Convert.ToInt32(Math.Floor(start.Y));
                     // Clamps the thumb offset to 0..338 px; past the top gives 0, past the bottom
                     // gives 338. The text offset below assumes this range.
-                    if (cp < 0 || cp > 338)
+                    if (thumbOffset < 0 || thumbOffset > 338)
                     {
-                        if (cp > 0)
-                            cp = 338;
+                        if (thumbOffset > 0)
+                            thumbOffset = 338;
                         else
-                            cp = 0;
+                            thumbOffset = 0;
                     }
 
-                    ((HtmlTextBlock)((Grid)((Page)Application.Current.RootVisual).ContentGrid.FindName("MainContentGrid")).Children[0]).Margin = new Thickness(12, 36 - ((((textHeight - 435) / 338) * cp)), 10, -420);
-                    ((Canvas)sender).Margin = new Thickness(1, cp, 1, 0);
+                    ((HtmlTextBlock)((Grid)((Page)Application.Current.RootVisual).ContentGrid.FindName("MainContentGrid")).Children[0]).Margin = new Thickness(12, 36 - ((((textHeight - 435) / 338) * thumbOffset)), 10, -420);
+                    ((Canvas)sender).Margin = new Thickness(1, thumbOffset, 1, 0);
                 }
                 else
                     element.Cursor = Cursors.Hand;

@@ -39,7 +39,7 @@ namespace SilverlightBase.Classes
             TextReader tr = new StringReader(((Page)Application.Current.RootVisual).siteXml);
 
             // The site XML string is parsed again on every call, including each recursive call and
-            // each SelctedItemIsChild check.
+            // each SelectedItemIsChild check.
             XElement root = XElement.Load(tr);
 
             //
@@ -90,7 +90,7 @@ namespace SilverlightBase.Classes
                     // A top item is drawn selected if it is the current page or the current page
                     // is one of its direct children; grandchildren are not checked.
                     if (((Page)Application.Current.RootVisual).currentNodeId == Library.ToInt32(a[1]) ||
-                        SelctedItemIsChild(Library.ToInt32(a[1])))
+                        SelectedItemIsChild(Library.ToInt32(a[1])))
                         ((Page)Application.Current.RootVisual).Menu.Children.Add((Canvas)XamlReader.Load(Xaml.Menu.GetMenuItemXaml(Xaml.Menu.menuItemType.TopSelected,
                                                 a[0], Library.ToInt32(a[1]), menuIndex * 26, ((Page)Application.Current.RootVisual).selectedColour)));
                     else
@@ -118,7 +118,7 @@ namespace SilverlightBase.Classes
                 //
                 // If menu is a child node show it's child menu items too
                 //
-                if (level == 1 && (((Page)Application.Current.RootVisual).currentNodeId == Library.ToInt32(a[1]) || SelctedItemIsChild(Library.ToInt32(a[1]))))
+                if (level == 1 && (((Page)Application.Current.RootVisual).currentNodeId == Library.ToInt32(a[1]) || SelectedItemIsChild(Library.ToInt32(a[1]))))
                 {
                     // Recursion goes one level only: the child call has level 2, so the expand
                     // test never passes there. It returns the advanced index so later top-level
@@ -156,7 +156,7 @@ namespace SilverlightBase.Classes
         /// </summary>
         /// <param name="parentNodeId"></param>
         /// <returns></returns>
-        private static bool SelctedItemIsChild(int parentNodeId)
+        private static bool SelectedItemIsChild(int parentNodeId)
         {
             // Every child is scanned even after a match; the result is only whether any direct
             // child of parentNodeId has the current id.

@@ -47,17 +47,17 @@ namespace SilverlightBase.Classes
 
                 newContentHeight = ((Grid)(((Grid)sender).Parent)).ActualHeight;
 
-                bool ns = false;
-                // Children are read in order; once the sender's parent grid is found (ns), each
+                bool afterSender = false;
+                // Children are read in order; once the sender's parent grid is found, each
                 // later grid moves down or up by the difference.
                 foreach (Grid t in ((Panel)((Page)Application.Current.RootVisual).CommentGrid).Children)
                 {
-                    if (ns)
+                    if (afterSender)
                     {
                         t.Margin = new Thickness(142, t.Margin.Top + (newContentHeight - oldContentHeight), 0, 0);
                     }
 
-                    if (t.Name == ((Grid)((Grid)sender).Parent).Name) ns = true;
+                    if (t.Name == ((Grid)((Grid)sender).Parent).Name) afterSender = true;
                 }
       
             }
@@ -128,11 +128,11 @@ namespace SilverlightBase.Classes
                     sw.Write(((TextBox)((Page)Application.Current.RootVisual).ContentGrid.FindName("CommentAddHeadline")).Text + "$$$$$");
                     sw.Write(((TextBox)((Page)Application.Current.RootVisual).ContentGrid.FindName("CommentAddComment")).Text);
                     sw.Close();
-                    httpWebRequest.BeginGetResponse(new AsyncCallback(RetriveResponseAsync), httpWebRequest);
+                    httpWebRequest.BeginGetResponse(new AsyncCallback(RetrieveResponseAsync), httpWebRequest);
                 }));
             }
             // callback
-            static void RetriveResponseAsync(IAsyncResult asyncRes)
+            static void RetrieveResponseAsync(IAsyncResult asyncRes)
             {
                 // After the server answers, the site XML is loaded again so the new comment can
                 // appear; when the post failed, the form says so and nothing is reloaded.

@@ -54,23 +54,23 @@ namespace SilverlightBase.Classes
                 Point loc = e.GetPosition((UIElement)((Grid)((Canvas)sender).Parent));
                 Point sloc = new Point(0, 0);
 
-                double BarHeight = ((SilverlightBase._3party.HtmlTextBlock)((Panel)((Grid)((Page)Application.Current.RootVisual).ContentGrid.FindName("MainContentGrid"))).Children[0]).ActualHeight;
+                double textHeight = ((SilverlightBase._3party.HtmlTextBlock)((Panel)((Grid)((Page)Application.Current.RootVisual).ContentGrid.FindName("MainContentGrid"))).Children[0]).ActualHeight;
 
                 if (Convert.ToString(f.Tag) != "")
                 {
                     sloc = new Point(0, Convert.ToDouble(Convert.ToString(f.Tag)));
-                    // r is the thumb offset, kept between 0 and 338.
-                    int r = Convert.ToInt32(System.Math.Floor(loc.Y)) - Convert.ToInt32(System.Math.Floor(sloc.Y));
-                    if (r < 0 || r > 338)
+                    // The thumb offset is kept between 0 and 338.
+                    int thumbOffset = Convert.ToInt32(System.Math.Floor(loc.Y)) - Convert.ToInt32(System.Math.Floor(sloc.Y));
+                    if (thumbOffset < 0 || thumbOffset > 338)
                     {
-                        if (r > 0) r = 338; else r = 0;
+                        if (thumbOffset > 0) thumbOffset = 338; else thumbOffset = 0;
                     }
 
                     ((SilverlightBase._3party.HtmlTextBlock)((Panel)((Grid)((Page)Application.Current.RootVisual).ContentGrid.FindName("MainContentGrid"))).Children[0]).Margin =
-                         new Thickness(12, 36 - ((BarHeight - 435) / 338 * r), 10, -420);
+                         new Thickness(12, 36 - ((textHeight - 435) / 338 * thumbOffset), 10, -420);
 
                     f.Margin =
-                         new Thickness(1, r, 1, 0);
+                         new Thickness(1, thumbOffset, 1, 0);
 
                 }
                 else
