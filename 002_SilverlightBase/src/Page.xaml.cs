@@ -194,7 +194,7 @@ namespace SilverlightBase
                 SolidColorBrush background = new SolidColorBrush();
                 // Alpha is forced to 255 so the chosen colour is always opaque; the hex value
                 // supplies only red, green and blue.
-                background.Color = Color.FromArgb((byte)255, color[0], color[1], color[2]);
+                background.Color = Color.FromArgb(255, color[0], color[1], color[2]);
                 searchText.Foreground = background;
 
                 // Read node ids
@@ -271,8 +271,7 @@ namespace SilverlightBase
 
             // Each entry is a two-item list of alias then value, which the switch below reads as
             // dataItem[0] and dataItem[1].
-            var dataValues = new List<List<string>>();
-            dataValues = parsedSiteXml.Descendants("data").Where(dataItem => dataItem.Parent.Attribute("id").Value == currentNodeId.ToString()).Select(dataItem =>
+            var dataValues = parsedSiteXml.Descendants("data").Where(dataItem => dataItem.Parent.Attribute("id").Value == currentNodeId.ToString()).Select(dataItem =>
             {
                 var dataItemValues = new List<string>();
                 dataItemValues.Add(dataItem.Attribute("alias").Value);
@@ -292,9 +291,9 @@ namespace SilverlightBase
             {
                 currentContentWidth = Xaml.Content.contentWidth.Small;
 
-                string teaserText = parsedSiteXml.Descendants("data").Where(node => node.Parent.Attribute("id").Value == teaserNodeID.ToString() && node.Attribute("alias").Value == "teaserText").Select(node => node.Value).Min();
+                string teaserText = parsedSiteXml.Descendants("data").Where(node => node.Parent.Attribute("id").Value == teaserNodeID && node.Attribute("alias").Value == "teaserText").Select(node => node.Value).Min();
 
-                string teaserHeadline = parsedSiteXml.Descendants("data").Where(node => node.Parent.Attribute("id").Value == teaserNodeID.ToString() && node.Attribute("alias").Value == "headline").Select(node => node.Value).Min();
+                string teaserHeadline = parsedSiteXml.Descendants("data").Where(node => node.Parent.Attribute("id").Value == teaserNodeID && node.Attribute("alias").Value == "headline").Select(node => node.Value).Min();
 
                 // The teaser itself is always built at full width inside its own area; only the
                 // main content switches to small.
@@ -412,10 +411,9 @@ namespace SilverlightBase
                 ((TextBox)ContentGrid.FindName("CommentAddEmail")).KeyDown += new KeyEventHandler(Classes.Comments.Events.txtMail_KeyDown);
 
                 // Bind existing comments and calculate height using 64 pixels per rendered comment node for next render
-                List<string> existingComments = new List<string>();
                 // Comments are the child nodes of the current blog entry, rendered in document
                 // order.
-                existingComments = parsedSiteXml.Descendants("node").Where(dataItem => dataItem.Parent.Attribute("id").Value == currentNodeId.ToString()).Select(dataItem => dataItem.Attribute("id").Value).ToList();
+                List<string> existingComments = parsedSiteXml.Descendants("node").Where(dataItem => dataItem.Parent.Attribute("id").Value == currentNodeId.ToString()).Select(dataItem => dataItem.Attribute("id").Value).ToList();
 
                 // The first comment starts 915 pixels down (831 plus 84) and each next one 64
                 // pixels lower, e.g. the third at 915 + 128 = 1043.
@@ -490,8 +488,7 @@ namespace SilverlightBase
             Canvas contentXaml = null;
             FrameworkElement contentXamlChild = null;
 
-            var dataValues = new List<List<string>>();
-            dataValues = parsedSiteXml.Descendants("data").Where(dataItem => dataItem.Parent.Attribute("id").Value == nodeId.ToString()).Select(dataItem =>
+            var dataValues = parsedSiteXml.Descendants("data").Where(dataItem => dataItem.Parent.Attribute("id").Value == nodeId).Select(dataItem =>
             {
                 var dataItemValues = new List<string>();
                 dataItemValues.Add(dataItem.Attribute("alias").Value);
@@ -506,7 +503,7 @@ namespace SilverlightBase
 
             // Comments take their date from the node's createDate attribute rather than a data
             // field; the "T" separator is replaced with a space for display.
-            var nodeDate = parsedSiteXml.Descendants("node").Where(node => node.Attribute("id").Value == nodeId.ToString()).Select(node => node.Attribute("createDate").Value).Min();
+            var nodeDate = parsedSiteXml.Descendants("node").Where(node => node.Attribute("id").Value == nodeId).Select(node => node.Attribute("createDate").Value).Min();
 
             foreach (var dataItem in dataValues)
             {

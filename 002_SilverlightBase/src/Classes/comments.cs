@@ -50,7 +50,7 @@ namespace SilverlightBase.Classes
                 bool afterSender = false;
                 // Children are read in order; once the sender's parent grid is found, each
                 // later grid moves down or up by the difference.
-                foreach (Grid t in ((Panel)((Page)Application.Current.RootVisual).CommentGrid).Children)
+                foreach (Grid t in ((Page)Application.Current.RootVisual).CommentGrid.Children)
                 {
                     if (afterSender)
                     {

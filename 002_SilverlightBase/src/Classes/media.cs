@@ -24,24 +24,23 @@ namespace SilverlightBase.Classes
                 {
                     Xaml.Content.contentWidth contentWidth = Xaml.Content.contentWidth.Full;
                     // Content width under 600 picks the Small layout; 600 and above keeps Full.
-                    if (Convert.ToDouble(((Grid)((Page)Application.Current.RootVisual).ContentGrid.FindName("MainContent")).Width) < Convert.ToDouble(600)) contentWidth = Xaml.Content.contentWidth.Small;
+                    if (((Grid)((Page)Application.Current.RootVisual).ContentGrid.FindName("MainContent")).Width < 600) contentWidth = Xaml.Content.contentWidth.Small;
 
-                    double hheaderActualHight = ((Page)Application.Current.RootVisual).ContentGrid.ActualHeight;
                     // The fragment is wrapped in a Canvas that declares the XAML namespace, so
                     // XamlReader can parse it.
-                    Canvas mediaCanvas = (Canvas)System.Windows.Markup.XamlReader.Load("<Canvas xmlns='http://schemas.microsoft.com/winfx/2006/xaml/presentation'>" + Xaml.Content.GetMainContentXaml(Xaml.Content.contentType.Media, "", e.Result.ToString(), ((Page)Application.Current.RootVisual).selectedColour, contentWidth) + "</Canvas>");
+                    Canvas mediaCanvas = (Canvas)System.Windows.Markup.XamlReader.Load("<Canvas xmlns='http://schemas.microsoft.com/winfx/2006/xaml/presentation'>" + Xaml.Content.GetMainContentXaml(Xaml.Content.contentType.Media, "", e.Result, ((Page)Application.Current.RootVisual).selectedColour, contentWidth) + "</Canvas>");
 
                     // The first child is taken out of the temporary canvas first, because an
                     // element can have only one parent.
-                    UIElement mediaBox = ((Panel)mediaCanvas).Children[0];
-                    ((Panel)mediaCanvas).Children.Remove(mediaBox);
-                    ((Panel)((Page)Application.Current.RootVisual).ContentGrid).Children.Add(mediaBox);
+                    UIElement mediaBox = mediaCanvas.Children[0];
+                    mediaCanvas.Children.Remove(mediaBox);
+                    ((Page)Application.Current.RootVisual).ContentGrid.Children.Add(mediaBox);
 
                     ((Grid)((Page)Application.Current.RootVisual).ContentGrid.FindName("MovieLayer")).Margin = new Thickness(141, 620, 0, 0);
 
                     // Play and pause handlers are hooked up only when the result names no .png or
                     // .jpg file, so still images get no controls.
-                    if (e.Result.ToString().IndexOf(".png") == -1 && e.Result.ToString().IndexOf(".jpg") == -1)
+                    if (e.Result.IndexOf(".png") == -1 && e.Result.IndexOf(".jpg") == -1)
                     {
                         ((MediaElement)((Page)Application.Current.RootVisual).ContentGrid.FindName("Movie")).MouseLeftButtonUp += PlayStopMovie_MouseLeftButtonUp;
                         ((MediaElement)((Page)Application.Current.RootVisual).ContentGrid.FindName("Movie")).Loaded += Movie_Loaded;

@@ -51,10 +51,10 @@ namespace SilverlightBase.Classes
             {
                 FrameworkElement f = sender as FrameworkElement;
 
-                Point loc = e.GetPosition((UIElement)((Grid)((Canvas)sender).Parent));
+                Point loc = e.GetPosition((Grid)((Canvas)sender).Parent);
                 Point sloc = new Point(0, 0);
 
-                double textHeight = ((SilverlightBase._3party.HtmlTextBlock)((Panel)((Grid)((Page)Application.Current.RootVisual).ContentGrid.FindName("MainContentGrid"))).Children[0]).ActualHeight;
+                double textHeight = ((SilverlightBase._3party.HtmlTextBlock)((Grid)((Page)Application.Current.RootVisual).ContentGrid.FindName("MainContentGrid")).Children[0]).ActualHeight;
 
                 if (Convert.ToString(f.Tag) != "")
                 {
@@ -66,7 +66,7 @@ namespace SilverlightBase.Classes
                         if (thumbOffset > 0) thumbOffset = 338; else thumbOffset = 0;
                     }
 
-                    ((SilverlightBase._3party.HtmlTextBlock)((Panel)((Grid)((Page)Application.Current.RootVisual).ContentGrid.FindName("MainContentGrid"))).Children[0]).Margin =
+                    ((SilverlightBase._3party.HtmlTextBlock)((Grid)((Page)Application.Current.RootVisual).ContentGrid.FindName("MainContentGrid")).Children[0]).Margin =
                          new Thickness(12, 36 - ((textHeight - 435) / 338 * thumbOffset), 10, -420);
 
                     f.Margin =
